@@ -1,0 +1,32 @@
+using UnityEngine;
+
+
+public class DestinationPoint : MonoBehaviour
+{
+    /// <summary>
+    /// The flag makes each point report only the first matching entry. Later entries are ignored.
+    /// </summary>
+    bool flag = true;
+    [TagSelector]
+    public string comparingTag = "Animal";
+
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (flag)
+        {
+            if (other.CompareTag(comparingTag))
+            {
+                // This is null if the collider has no Animal above it, and the manager then skips
+                // its animal-type check.
+                MalbersAnimations.Animal animal=other.GetComponentInParent< MalbersAnimations.Animal>();
+                DestinationPointManager.Instance.destinationReached(animal);
+                flag = false;
+            }
+        }
+    }
+}

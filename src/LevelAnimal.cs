@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LevelAnimal : MonoBehaviour
+{
+    public enum AnimalInCurrentLevel
+    {
+        Other_Animal, Horse
+    }
+
+    public AnimalInCurrentLevel animalInCurrentLevel;
+}

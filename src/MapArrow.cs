@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[AddComponentMenu("MiniMap/Map arrow")]
+public class MapArrow : MonoBehaviour
+{
+	private RectTransform _arrowRect;
+
+	public RectTransform ArrowRect
+	{
+		get
+		{
+			if (!_arrowRect)
+			{
+				_arrowRect = GetComponent<RectTransform>();
+				if (!_arrowRect)
+				{
+					Debug.LogError("RectTransform not found. MapArrow script must by attached to an Image.");
+				}
+			}
+			return _arrowRect;
+		}
+	}
+
+	/// <summary>
+	/// Sets the world rotation, so the parent's rotation does not add to it.
+	/// </summary>
+	public void rotate(Quaternion quat)
+	{
+		ArrowRect.rotation = quat;
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PlayerDamagedBehaviour : StateMachineBehaviour
+{
+
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo statePathHash, int layerIndex)
+    {
+        animator.gameObject.GetComponent<PlayerHealthManager>().damaged = false;
+        animator.SetBool(PlayerAnimTag.Damaged, false);
+    }
+
+}

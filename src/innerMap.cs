@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[AddComponentMenu("MiniMap/Inner map")]
+[RequireComponent(typeof(Image))]
+public class InnerMap : MonoBehaviour
+{
+	private RectTransform _innerMapRect;
+
+	public RectTransform InnerMapRect
+	{
+		get
+		{
+			if (!_innerMapRect)
+			{
+				_innerMapRect = GetComponent<RectTransform>();
+			}
+			return _innerMapRect;
+		}
+	}
+
+	/// <summary>
+	/// Returns half the shorter side, read from the bottom-left local corner. A 200×100 rect
+	/// centred on its pivot gives 50.
+	/// </summary>
+	public float getMapRadius()
+	{
+		Vector3[] array = new Vector3[4];
+		InnerMapRect.GetLocalCorners(array);
+		float result = ((!(Mathf.Abs(array[0].x) < Mathf.Abs(array[0].y))) ? Mathf.Abs(array[0].y) : Mathf.Abs(array[0].x));
+		return result;
+	}
+}
