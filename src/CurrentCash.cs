@@ -223,7 +223,7 @@ public class CurrentCash : MonoBehaviour
 		Coins_dnor_Text.gameObject.SetActive(value: true);
 		if ((bool)Current_Purchasing_Obj)
 		{
-			Coins_dnor_Text.GetComponent<Text>().text = Current_Purchasing_Obj.Free_Coins_Amount + "+";
+			Coins_dnor_Text.GetComponent<Text>().text = "+" + Current_Purchasing_Obj.Free_Coins_Amount;
 		}
 	}
 
@@ -232,7 +232,7 @@ public class CurrentCash : MonoBehaviour
 		Debug.Log("Here");
 		yield return new WaitForSeconds(0.3f);
 		Coins_dnor_Text.gameObject.SetActive(value: true);
-		Coins_dnor_Text.GetComponent<Text>().text = coinsAmount + "+";
+		Coins_dnor_Text.GetComponent<Text>().text = "+" + coinsAmount;
 	}
 
 	/// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using MalbersAnimations.Utilities;
-using UnityEngine.Serialization;
 
 
 public class GamePlayButtonHandler : MonoBehaviour

@@ -1,4 +1,3 @@
-using PaintIn3D;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -34,6 +34,8 @@ public class UtilityFunctions : MonoBehaviour
                 objects[i++] = child.gameObject;
             }
         }
+        //only the listed children, without the empty places of the skipped ones
+        System.Array.Resize(ref objects, i);
         return objects;
     }
 }

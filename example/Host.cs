@@ -1,0 +1,170 @@
+// The start: does the engine's part for the game's scripts. It registers the scenes, loads the
+// main menu and then takes one command a line from standard input (see README).
+using System;
+using System.Globalization;
+using System.Linq;
+using MalbersAnimations;
+using MalbersAnimations.HAP;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Host
+{
+    public const float FrameTime = 1f / 30;
+
+    // The animal the player rides, null on foot.
+    public static Animal ridden;
+
+    public static void Main()
+    {
+        Scenes.Register();
+        Load(PrefsConstants.MAIN_MENU_SCENE_NAME);
+        Print();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (line.Trim().Length == 0) continue;
+            Console.WriteLine("> " + line.Trim());
+            Run(line);
+            Print();
+        }
+    }
+
+    public static void Load(string sceneName)
+    {
+        SceneManager.LoadScene(sceneName);
+        EngineLoop.Step(FrameTime);
+    }
+
+    // One command, then one frame.
+    public static void Run(string line)
+    {
+        line = line.Trim();
+        string[] words = line.Split(' ', 2);
+        string arg = words.Length > 1 ? words[1].Trim() : "";
+        try
+        {
+            switch (words[0])
+            {
+                case "wait":
+                    int frames = (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) / FrameTime);
+                    for (int i = 1; i < frames; i++) EngineLoop.Step(FrameTime);
+                    break;
+                case "enter":
+                case "exit":
+                    GameObject zone = Find(arg);
+                    if (zone) EngineLoop.Trigger(zone, Rider().GetComponent<Collider>(), words[0] == "enter");
+                    else Console.WriteLine("Nothing named " + arg + " here");
+                    break;
+                case "mount":
+                    Mount();
+                    break;
+                case "dismount":
+                    Dismount();
+                    break;
+                case "kill":
+                    if (Playing()) GameController.Instance.animalDied(Enum.Parse<AnimalTypeEnum>(arg, true));
+                    break;
+                case "act":
+                    if (Playing()) GameController.Instance.actionPerformed(Enum.Parse<ActionsType>(arg, true));
+                    break;
+                case "hurt":
+                    if (Playing()) ((IMDamagable)ridden ?? PlayerHealthManager.Instance).getDamaged(new DamageValues(float.Parse(arg, CultureInfo.InvariantCulture)));
+                    break;
+                default:
+                    Click(line);
+                    break;
+            }
+        }
+        catch (Exception e) when (e is ArgumentException || e is FormatException)
+        {
+            Console.WriteLine("Can't read '" + line + "': " + e.Message);
+        }
+        EngineLoop.Step(FrameTime);
+    }
+
+    static bool Playing()
+    {
+        if (GameController.Instance) return true;
+        Console.WriteLine("No level is being played");
+        return false;
+    }
+
+    // The ridden animal, or the player on foot.
+    static Component Rider()
+    {
+        return ridden ? ridden : PlayerHealthManager.Instance;
+    }
+
+    // What the rider asset does when the player gets on the level's animal.
+    static void Mount()
+    {
+        Mountable mount = UnityEngine.Object.FindObjectOfType<Mountable>();
+        if (!Playing() || ridden || !mount)
+        {
+            Console.WriteLine("Nothing to mount");
+            return;
+        }
+        ridden = mount.GetComponent<Animal>();
+        ridden.GetComponent<MalbersInput>().enabled = true;
+        CommonEventManager.Instance.invokeOnMounted();
+    }
+
+    static void Dismount()
+    {
+        if (!ridden)
+        {
+            Console.WriteLine("Not riding");
+            return;
+        }
+        ridden.GetComponent<MalbersInput>().enabled = false;
+        CommonEventManager.Instance.invokeOnDisMounted();
+        ridden = null;
+    }
+
+    public static GameObject Find(string name)
+    {
+        return EngineLoop.SceneObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+    }
+
+    static bool Usable(GameObject g)
+    {
+        Selectable control = g.GetComponent<Selectable>();
+        return g.activeInHierarchy && control && control.enabled && control.interactable;
+    }
+
+    // A press: the event system selects the control, its pointer-down triggers run, then the click.
+    public static void Click(string name)
+    {
+        GameObject control = EngineLoop.SceneObjects.FirstOrDefault(g => g.name == name && Usable(g));
+        if (!control)
+        {
+            Console.WriteLine("No usable button or toggle named " + name);
+            return;
+        }
+        EventSystem.current.SetSelectedGameObject(control);
+        foreach (EventTrigger trigger in control.GetComponents<EventTrigger>())
+        {
+            foreach (EventTrigger.Entry entry in trigger.triggers.ToArray())
+            {
+                if (entry.eventID == EventTriggerType.PointerDown) entry.callback.Invoke(new BaseEventData(EventSystem.current));
+            }
+        }
+        if (control.GetComponent<Button>() is Button button) button.onClick.Invoke();
+        else control.GetComponent<Toggle>().isOn = !control.GetComponent<Toggle>().isOn;
+    }
+
+    public static void Print()
+    {
+        Console.WriteLine("[" + SceneManager.GetActiveScene().name + "]");
+        var active = EngineLoop.SceneObjects.Where(g => g.activeInHierarchy).ToArray();
+        foreach (GameObject g in active)
+        {
+            Text text = g.GetComponent<Text>();
+            if (text && text.enabled) Console.WriteLine("  " + g.name + ": " + text.text.Replace("\n", " / "));
+        }
+        Console.WriteLine("  buttons: " + string.Join(", ", active.Where(Usable).Select(g => g.GetComponent<Toggle>() is Toggle t ? g.name + (t.isOn ? " [on]" : " [off]") : g.name)));
+    }
+}
