@@ -28,6 +28,22 @@ public abstract class GameTest
     protected static void Do(params string[] commands) { foreach (string c in commands) Host.Run(c); }
     protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
+    // A level of GamePlay, with its objective screen still up (the timer paused).
+    protected static void Play(int level)
+    {
+        PlayerPrefs.SetInt(PrefsConstants.SELECTED_LEVEL, level);
+        Load(PrefsConstants.GAME_PLAY_SCENE_NAME);
+    }
+
+    // A level of GamePlay past its objective screen.
+    protected static void StartPlay(int level)
+    {
+        Play(level);
+        Do("showObjectiveScreenOKButton", "ObjectiveOkButtonPressed");
+    }
+
+    protected static LevelInfo Level { get { return GameController.Instance.selectedLevelInfo; } }
+
     // Any object of the scene by name, shown or not.
     protected static GameObject Obj(string name) { return EngineLoop.SceneObjects.First(g => g.name == name); }
     protected static T Get<T>(string name) { return Obj(name).GetComponent<T>(); }
