@@ -53,10 +53,12 @@ public static class Scenes
     static Sprite Art(string name) { return new Sprite { name = name }; }
 
     // A private field that the inspector shows.
-    static void Set(object target, string field, object value)
+    static FieldInfo Field(object target, string field)
     {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
     }
+
+    static void Set(object target, string field, object value) { Field(target, field).SetValue(target, value); }
 
     static BasicSoundsManager Sounds()
     {
@@ -276,8 +278,8 @@ public static class Scenes
         attackHelp.swordAttackHelp = new GamePlayAttackHelpObject { helpString = "Tap to swing your sword", buttonToHighlight = shoot.gameObject };
 
         // The rider asset reports mounting and dismounting through CommonEventManager.
-        var onMounted = (CustomEvent)events.GetType().GetField("onMounted", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(events);
-        var onDisMounted = (CustomEvent)events.GetType().GetField("onDisMounted", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(events);
+        var onMounted = (CustomEvent)Field(events, "onMounted").GetValue(events);
+        var onDisMounted = (CustomEvent)Field(events, "onDisMounted").GetValue(events);
         onMounted.objectsToEnable = new[] { animalControls };
         onDisMounted.objectsToDisable = new[] { animalControls };
         onMounted.OnCompletionEvent.AddListener(() =>
