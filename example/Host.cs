@@ -129,10 +129,20 @@ public static class Host
         return EngineLoop.SceneObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
     }
 
+    // Active and not put aside: no RectTransform on its way up is 1000 or more from the centre.
+    static bool Shown(GameObject g)
+    {
+        for (Transform t = g.transform; t != null; t = t.parent)
+        {
+            if (t is RectTransform r && Math.Sqrt(r.anchoredPosition.x * r.anchoredPosition.x + r.anchoredPosition.y * r.anchoredPosition.y) >= 1000) return false;
+        }
+        return g.activeInHierarchy;
+    }
+
     static bool Usable(GameObject g)
     {
         Selectable control = g.GetComponent<Selectable>();
-        return g.activeInHierarchy && control && control.enabled && control.interactable;
+        return Shown(g) && control && control.enabled && control.interactable;
     }
 
     // A press: the event system selects the control, its pointer-down triggers run, then the click.
@@ -159,12 +169,28 @@ public static class Host
     public static void Print()
     {
         Console.WriteLine("[" + SceneManager.GetActiveScene().name + "]");
-        var active = EngineLoop.SceneObjects.Where(g => g.activeInHierarchy).ToArray();
+        var active = EngineLoop.SceneObjects.Where(Shown).ToArray();
         foreach (GameObject g in active)
         {
             Text text = g.GetComponent<Text>();
             if (text && text.enabled) Console.WriteLine("  " + g.name + ": " + text.text.Replace("\n", " / "));
+            Image image = g.GetComponent<Image>();
+            if (image && image.enabled && image.overrideSprite) Console.WriteLine("  " + g.name + ": [" + image.overrideSprite.name + "]");
+            if (g.transform.localScale.x < 1) Console.WriteLine("  " + g.name + ": " + Math.Round(g.transform.localScale.x * 100) + "%");
+            Animator animator = g.GetComponent<Animator>();
+            RuntimeAnimatorController controller = animator ? animator.runtimeAnimatorController : null;
+            if (controller) Console.WriteLine("  " + g.name + ": <" + string.Join(" ", controller.stateNames.Where(animator.GetBool).Prepend(controller.name)) + ">");
+        }
+        if (Time.timeScale != 1 || AudioListener.volume != 1) Console.WriteLine("  time x" + Number(Time.timeScale) + ", volume " + Number(AudioListener.volume));
+        if (RenderSettings.skybox) Console.WriteLine("  sky: " + RenderSettings.skybox.name);
+        if (ridden)
+        {
+            string inputs = (ridden.Jump ? ", Jump" : "") + (ridden.Attack1 ? ", Attack1" : "") + (ridden.Action ? ", Action" : "");
+            if (ridden.GetComponent<MalbersInput>().CameraBaseInput) inputs += ", camera input";
+            Console.WriteLine("  riding " + ridden.animalType + ": " + ridden.AnimalCurrentSpeed + inputs);
         }
         Console.WriteLine("  buttons: " + string.Join(", ", active.Where(Usable).Select(g => g.GetComponent<Toggle>() is Toggle t ? g.name + (t.isOn ? " [on]" : " [off]") : g.name)));
     }
+
+    static string Number(float value) { return value.ToString(CultureInfo.InvariantCulture); }
 }

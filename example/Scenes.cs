@@ -106,7 +106,8 @@ public static class Scenes
     }
 
     // Twenty items for the three mode slices. The first four are the weapons of GamePlay, named
-    // so that the key Items_ and CurrentCash save is the one WeaponManager reads ("3_weapon").
+    // so that the key Items_ and CurrentCash save is the one WeaponManager reads ("3_weapon"):
+    // two are open, two bought with coins; video items are among the outfits.
     static void WeaponSelection()
     {
         Sounds();
@@ -153,7 +154,7 @@ public static class Scenes
         {
             var shown = Txt("Item" + (i + 1), itemsParent, i < 4 ? titles[i] : "Outfit " + (i - 3), i == 0).gameObject;
             var item = Obj(i < 4 ? keys[i] : "outfit" + (i - 3), shown).AddComponent<Items_>();
-            item.Items_Value = i < 2 ? Items_.Item_to_Pick.simple : i == 2 ? Items_.Item_to_Pick.rewarded : i == 3 ? Items_.Item_to_Pick.coins : (Items_.Item_to_Pick)(i % 3);
+            item.Items_Value = i < 2 ? Items_.Item_to_Pick.simple : i < 4 ? Items_.Item_to_Pick.coins : (Items_.Item_to_Pick)(i % 3);
             item.prefString = "_weapon";
             item.cost_ = i == 3 ? 1000 : 2000;
             item.Current_Cash_Instance = cash;
@@ -202,7 +203,10 @@ public static class Scenes
         objective.objectiveScreenOkButton = Btn("ObjectiveOkButtonPressed", objective.objectiveScreen, objective.ObjectiveOkButtonPressed, false).gameObject;
         var helpPanel = Obj("HelpPanel", canvas);
         Txt("HelpPanelText", helpPanel, "");
+        var helpPanelController = new RuntimeAnimatorController { name = "HelpPanel" };
+        helpPanelController.AddState("isOpen");
         objective.gamePlayHelpAnimator = helpPanel.AddComponent<Animator>();
+        objective.gamePlayHelpAnimator.runtimeAnimatorController = helpPanelController;
         objective.helpToggle = Tgl("toggleGamePlayHelp", canvas, objective.toggleGamePlayHelp);
 
         help.helpScreen = Obj("HelpScreen", canvas, false);
@@ -219,12 +223,13 @@ public static class Scenes
             return new AnimalQuestObjects { animalType = type, questObject = quest };
         }).ToArray();
 
-        // The player, with the animator state that PlayerDamagedBehaviour serves.
+        // The player, with the animator state that PlayerDamagedBehaviour serves and the death.
         var player = Obj("Player");
         player.tag = "Player";
         player.AddComponent<Collider>();
         var playerController = new RuntimeAnimatorController { name = "Player" };
         playerController.AddState("Damaged", new PlayerDamagedBehaviour());
+        playerController.AddState("Death");
         player.AddComponent<Animator>().runtimeAnimatorController = playerController;
         var health = player.AddComponent<PlayerHealthManager>();
         health.healthBar = Obj("HealthBar", canvas);
@@ -300,7 +305,7 @@ public static class Scenes
         Obj("MarkerGroup", map.gameObject).AddComponent<MarkerGroup>();
         var arrow = Obj("Arrow", map.gameObject);
         arrow.tag = "Arrow";
-        arrow.AddComponent<Image>();
+        arrow.AddComponent<Image>().sprite = Art("arrow");
         arrow.AddComponent<MapArrow>();
         destinations.playerAnimalDestinationSprite = Art("playerMarker");
         destinations.tasksCompletionEvent.AddListener(game.GameCompleted);

@@ -25,9 +25,9 @@ public class WeaponShopTests : GameTest
         Assert.True(Shown("SelectPrev"));
 
         Do("wait 0.5", "SelectNext", "Button_Click");
-        Assert.True(Shown("WatchVideoDialogue"));
+        Assert.True(Shown("UnlockDialogue"));
         Do("SelectPrev");
-        Assert.False(Shown("WatchVideoDialogue"));
+        Assert.False(Shown("UnlockDialogue"));
         Assert.True(Shown("Item2"));
         Assert.False(Shown("Item3"));
 
@@ -56,12 +56,15 @@ public class WeaponShopTests : GameTest
         Load(Shop);
         ShowItem(2);
         Do("PlayBtn");
-        Assert.True(Shown("WatchVideoDialogue"));
-        Do("SelectNext", "wait 0.5", "PlayBtn");
         Assert.True(Shown("Unlocked_"));
-        Assert.Equal("1000", TextOf("UnlockPrice"));
+        Assert.Equal("2000", TextOf("UnlockPrice"));
+        ShowItem(3);
+        Do("PlayBtn");
+        Assert.True(Shown("WatchVideoDialogue"));
 
-        Do("SelectPrev", "wait 0.5", "SelectPrev", "wait 0.5", "PlayBtn");
+        Load(Shop);
+        ShowItem(1);
+        Do("PlayBtn");
         Assert.Equal(1, PlayerPrefs.GetInt(PrefsConstants.FIRST_SELECTABLE_WEAPON));
         Assert.Equal(PrefsConstants.GAME_PLAY_SCENE_NAME, Scene);
     }
@@ -99,14 +102,14 @@ public class WeaponShopTests : GameTest
     [Fact]
     public void CoinAndVideoItemsStayLockedUntilTheirKeyIsSaved()
     {
-        PlayerPrefs.SetInt("4_Item_video", 1);
+        PlayerPrefs.SetInt("outfit2_Item_video", 1);
         Load(Shop);
-        ShowItem(2);
-        Assert.True(Get<Items_>("4").Item_Status);
-        Assert.False(Shown("Lock"));
-        Do("SelectNext", "wait 0.5");
+        ShowItem(3);
         Assert.False(Get<Items_>("3").Item_Status);
         Assert.True(Shown("Lock"));
+        ShowItem(2);
+        Assert.True(Get<Items_>("outfit2").Item_Status);
+        Assert.False(Shown("Lock"));
 
         Get<Items_>("3").Auto_Unlock_();
         Assert.Equal(1, PlayerPrefs.GetInt(PrefsConstants.HAS_SNIPER));
@@ -134,6 +137,18 @@ public class WeaponShopTests : GameTest
     }
 
     [Fact]
+    public void ABowBoughtWithCoinsIsOwnedAndDrawnInPlay()
+    {
+        Load(Shop);
+        Do("GetFree_Coins_Video_", "WatchRewardedVideo_Ad", "GetFree_Coins_Video_", "WatchRewardedVideo_Ad");
+        ShowItem(2);
+        Do("Button_Click", "Unlock_Button", "Cancel", "PlayBtn", "showObjectiveScreenOKButton", "ObjectiveOkButtonPressed", "changeWeapon");
+        Assert.Equal(0, Coins);
+        Assert.Equal(WeaponType.BowArrow, WeaponManager.Instance.getCurrentWeaponType());
+        Assert.True(Shown("BowInHand"));
+    }
+
+    [Fact]
     public void BuyingWithTooFewCoinsShowsNotEnoughCash()
     {
         Load(Shop);
@@ -148,14 +163,14 @@ public class WeaponShopTests : GameTest
     public void AWatchedVideoOpensTheVideoItemForGood()
     {
         Load(Shop);
-        ShowItem(2);
+        ShowItem(5);
         Do("Button_Click");
         Assert.True(Shown("WatchVideoDialogue"));
 
         Do("WatchRewardedVideo_Ad");
         Assert.Contains("Ad: rewarded video", output.ToString());
-        Assert.True(Get<Items_>("4").Item_Status);
-        Assert.Equal(1, PlayerPrefs.GetInt("4_Item_video"));
+        Assert.True(Get<Items_>("outfit2").Item_Status);
+        Assert.Equal(1, PlayerPrefs.GetInt("outfit2_Item_video"));
         Assert.False(Shown("WatchVideoDialogue"));
     }
 
@@ -163,11 +178,11 @@ public class WeaponShopTests : GameTest
     public void AFailedVideoReportShowsNoVideo()
     {
         Load(Shop);
-        ShowItem(2);
+        ShowItem(5);
         Do("Button_Click");
         Get<CurrentCash>("CurrentCash").Rewarding_Player(false);
         Assert.True(Shown("NoVideoDialogue"));
-        Assert.False(Get<Items_>("4").Item_Status);
+        Assert.False(Get<Items_>("outfit2").Item_Status);
     }
 
     [Fact]

@@ -99,7 +99,12 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        // The speakers: each clip that starts playing is logged.
+        public void Play()
+        {
+            if (clip) Debug.Log("Sound: " + clip.name);
+            isPlaying = true;
+        }
         public void Stop() { isPlaying = false; }
     }
 
@@ -112,10 +117,14 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
-        internal readonly List<(int parameter, StateMachineBehaviour behaviour)> states = new List<(int, StateMachineBehaviour)>();
+        internal readonly List<(string name, StateMachineBehaviour behaviour)> states = new List<(string, StateMachineBehaviour)>();
 
-        // Stand-in only: a state entered while the bool parameter is true, with its behaviour.
-        public void AddState(string boolParameter, StateMachineBehaviour behaviour) { states.Add((Animator.StringToHash(boolParameter), behaviour)); }
+        // Stand-in only: a state entered while the bool parameter of its name is true, with its
+        // behaviour, if any.
+        public void AddState(string name, StateMachineBehaviour behaviour = null) { states.Add((name, behaviour)); }
+
+        // Stand-in only: the states' names.
+        public IEnumerable<string> stateNames { get { return states.Select(s => s.name); } }
     }
 
     public class Animator : Behaviour
@@ -148,8 +157,8 @@ namespace UnityEngine
             for (int i = 0; i < runtimeAnimatorController.states.Count; i++)
             {
                 var state = runtimeAnimatorController.states[i];
-                if (!GetBool(state.parameter)) currentStates.Remove(i);
-                else if (currentStates.Add(i)) state.behaviour.OnStateEnter(this, new AnimatorStateInfo(), 0);
+                if (!GetBool(state.name)) currentStates.Remove(i);
+                else if (currentStates.Add(i) && state.behaviour) state.behaviour.OnStateEnter(this, new AnimatorStateInfo(), 0);
             }
         }
     }

@@ -70,6 +70,7 @@ namespace UnityEngine
             started.Clear();
             EventSystems.EventSystem.current.SetSelectedGameObject(null);
             activeScene = sceneName;
+            RenderSettings.skybox = null;   // each scene brings its own
             if (builders.TryGetValue(sceneName, out var build)) build();
         }
 
