@@ -146,6 +146,7 @@ public static class Scenes
         shop.WatchVideo_Dialogue = cash.WatchVideoDialogue;
         shop.NoVideo_Dialogue = cash.NoVideoDialogue;
         var itemsParent = Obj("Items", canvas);
+        var buttonsParent = Obj("ButtonGroups", canvas);
         string[] titles = { "Sword", "Gun", "Bow and arrow", "Sniper" };
         string[] keys = { "1", "2", "4", "3" };
         shop.All_Items = new GameObject[20];
@@ -153,7 +154,7 @@ public static class Scenes
         for (int i = 0; i < 20; i++)
         {
             var shown = Txt("Item" + (i + 1), itemsParent, i < 4 ? titles[i] : "Outfit " + (i - 3), i == 0).gameObject;
-            var item = Obj(i < 4 ? keys[i] : "outfit" + (i - 3), shown).AddComponent<Items_>();
+            var item = Obj(i < 4 ? keys[i] : "outfit" + (i - 3), Obj("Buttons" + (i + 1), buttonsParent, i == 0)).AddComponent<Items_>();
             item.Items_Value = i < 2 ? Items_.Item_to_Pick.simple : i < 4 ? Items_.Item_to_Pick.coins : (Items_.Item_to_Pick)(i % 3);
             item.prefString = "_weapon";
             item.cost_ = i == 3 ? 1000 : 2000;
@@ -257,8 +258,9 @@ public static class Scenes
         aim.onValueChanged.AddListener(on => attackHelp.showNextHelp());
         var shoot = Btn("shootButton", canvas);
         weapons.sniperZoomImage = Obj("SniperScope", canvas, false);
-        Btn("resetCurrentWeapon", weapons.sniperZoomImage, weapons.resetCurrentWeapon);
         weapons.sniperZoomToggle = Tgl("toggleSniperZoom", canvas, weapons.toggleSniperZoom, false);
+        // The scope's zoom-out: the zoom goes off, then the weapon is put away.
+        Btn("resetCurrentWeapon", weapons.sniperZoomImage, () => weapons.sniperZoomToggle.isOn = false).onClick.AddListener(weapons.resetCurrentWeapon);
         Set(weapons, "changeWeaponButton", changeWeapon);
         Set(weapons, "aimSetButton", aim);
         Set(weapons, "shootButton", shoot.GetComponent<Image>());

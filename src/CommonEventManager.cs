@@ -70,13 +70,13 @@ public class CommonEventManager : MonoBehaviour
         if (delayedSelectable)
         {
             delayedSelectable.interactable = false;
-            StartCoroutine(buttonInteractionOn(delayTime));  
+            StartCoroutine(buttonInteractionOn(delayedSelectable, delayTime));  
         }
     }
 
-    IEnumerator buttonInteractionOn(float delayTime)
+    IEnumerator buttonInteractionOn(Selectable selectable, float delayTime)
     {
         yield return new WaitForSeconds(delayTime);
-        delayedSelectable.interactable = true;
+        selectable.interactable = true;
     }
 }

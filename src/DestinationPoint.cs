@@ -4,7 +4,8 @@ using UnityEngine;
 public class DestinationPoint : MonoBehaviour
 {
     /// <summary>
-    /// The flag makes each point report only the first matching entry. Later entries are ignored.
+    /// The flag makes each point report only the first matching entry that the manager takes.
+    /// Later entries are ignored.
     /// </summary>
     bool flag = true;
     [TagSelector]
@@ -24,8 +25,7 @@ public class DestinationPoint : MonoBehaviour
                 // This is null if the collider has no Animal above it, and the manager then skips
                 // its animal-type check.
                 MalbersAnimations.Animal animal=other.GetComponentInParent< MalbersAnimations.Animal>();
-                DestinationPointManager.Instance.destinationReached(animal);
-                flag = false;
+                flag = !DestinationPointManager.Instance.destinationReached(animal, gameObject);
             }
         }
     }

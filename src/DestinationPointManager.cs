@@ -23,10 +23,10 @@ public class DestinationPointManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Points are consumed in array order whichever point was entered. Each call marks the current
-    /// index covered and advances it.
+    /// Marks the entered point covered and advances the count. Returns false when the point stays
+    /// open, because the level's tasks are done but the animal is not the level's.
     /// </summary>
-    public void destinationReached(MalbersAnimations.Animal animal)
+    public bool destinationReached(MalbersAnimations.Animal animal, GameObject point)
     {
         // Level info is fetched on the first arrival and cached for later calls.
         if(selectedLevelInfo == null)
@@ -35,11 +35,12 @@ public class DestinationPointManager : MonoBehaviour
         }
 
         // Past the end of the array, marking is skipped but task completion is still checked.
+        int index = System.Array.FindIndex(selectedLevelInfo.destinationPointsWithProps, d => d.destinationPoint == point);
         if (currentDestinationPoint < selectedLevelInfo.destinationPointsWithProps.Length)
         {
-            selectedLevelInfo.destinationPointsWithProps[currentDestinationPoint].destinationPoint.SetActive(false);
-            selectedLevelInfo.destinationPointsWithProps[currentDestinationPoint].isDestinationCoveredOnce = true;
-            selectedLevelInfo.destinationPointsWithProps[currentDestinationPoint].onDestinationCoveredEvent.Invoke();
+            selectedLevelInfo.destinationPointsWithProps[index].destinationPoint.SetActive(false);
+            selectedLevelInfo.destinationPointsWithProps[index].isDestinationCoveredOnce = true;
+            selectedLevelInfo.destinationPointsWithProps[index].onDestinationCoveredEvent.Invoke();
             currentDestinationPoint++;
             // In one-at-a-time mode the next point is activated, and the help text changes only
             // when it is non-empty.
@@ -60,12 +61,13 @@ public class DestinationPointManager : MonoBehaviour
 
         if (GameController.Instance.checkForAllTaskCompletion())
         {          
-            // A wrong animal type returns without completing the level. A null animal passes this
-            // check.
+            // A wrong animal type leaves the point shown, for the level's animal to complete it. A
+            // null animal passes this check.
             if (animal && animal.animalType != selectedLevelInfo.playerAnimal)
             {
                 Debug.Log("You didn't ride on the particular animal");
-                return;
+                selectedLevelInfo.destinationPointsWithProps[index].destinationPoint.SetActive(true);
+                return false;
             } 
             // The call is by method name, so renaming GameComplete breaks it with no compile
             // error. It runs after gameCompleteTime seconds, 2 by default.
@@ -75,6 +77,7 @@ public class DestinationPointManager : MonoBehaviour
         {
             Debug.Log("Tasks are not completed yet ");
         }
+        return true;
     }
 
     void GameComplete()

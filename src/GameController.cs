@@ -174,7 +174,7 @@ public class GameController : MonoBehaviour
 
 
                  QuestManager.Instance.setQuestInCanvas(false);
-                 if(levelInfo[selectedLevel].animalsToKill[i].countOfAnimalsToKill <= 0)
+                 if(levelInfo[selectedLevel].animalsToKill[i].countOfAnimalsToKill == 0)
                  {
 
                       bool isTaskCompleted = checkForAllTaskCompletion();
@@ -204,9 +204,10 @@ public class GameController : MonoBehaviour
             if (levelInfo[selectedLevel].actionsToPerform[i].actionType == actionType)
             {
                 selectedLevelInfo.actionsToPerform[i].actionPerformedEvent.Invoke();
+                bool performedBefore = levelInfo[selectedLevel].actionsToPerform[i].isActionPerformedYet;
                 levelInfo[selectedLevel].actionsToPerform[i].isActionPerformedYet = true;
                 bool isTaskCompleted = checkForAllTaskCompletion();
-                if (isTaskCompleted)
+                if (isTaskCompleted && !performedBefore)
                 {
                     Invoke("GameCompleted", 2f);
                 }

@@ -20,6 +20,7 @@ public class GamePlayAttackHelpManager : MonoBehaviour
 
     private bool helpTrigger = false;
     GameObject objectToHighLight;
+    EventTrigger highLightTrigger;
 
     private bool swordHelpShown, chaseHelpShown, aimHelpShown, fireHelpShown, selectWeaponHelpShown;
 
@@ -144,7 +145,7 @@ public class GamePlayAttackHelpManager : MonoBehaviour
 
     private void addEventTriggers(GameObject ControlToBeShown)
     {
-        EventTrigger trigger = ControlToBeShown.AddComponent<EventTrigger>();
+        EventTrigger trigger = highLightTrigger = ControlToBeShown.AddComponent<EventTrigger>();
         var entry = new EventTrigger.Entry();
 
         entry.callback.AddListener((data) =>
@@ -169,6 +170,10 @@ public class GamePlayAttackHelpManager : MonoBehaviour
     public void hideHelp()
     {
         gamePlayAttackHelpText.gameObject.SetActive(false);
+        if (highLightTrigger)
+        {
+            Destroy(highLightTrigger);
+        }
         if (!objectToHighLight)
             return;
         Animator animator = objectToHighLight.GetComponent<Animator>();

@@ -192,7 +192,7 @@ public class HelpManager : MonoBehaviour
                     helpTextOkButton.gameObject.SetActive(false);
 
                 });
-                break;
+                return;
 
 
         }

@@ -66,8 +66,8 @@ public class PlayerHealthManager : MonoBehaviour, IMDamagable
             damaged = true;     //set the damaged boolean if the damage is taken
         }
 
-        //check if player dies
-        if (life <= 0)
+        //check if player dies, once
+        if (life <= 0 && !playerDied)
         {
             onPlayerDeathEvent.Invoke(); //invoke the player death function
         }

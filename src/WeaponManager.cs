@@ -245,6 +245,12 @@ public class WeaponManager : MonoBehaviour
         toggleAiming(false);
         riderCombat.toggleAiming(false);
         aimSetButton.isOn = false;
+        //hide the shown weapon, as no weapon is selected from here on
+        if (currentSelectedWeapon != -1)
+        {
+            SingleWeaponManager shownWeapon = singleWeaponManagerList[currentSelectedWeapon];
+            objectsEnablerDisabler(shownWeapon.objectsToEnableWhenSelected, shownWeapon.objectsToDisableWhenSelected, false);
+        }
         currentSelectedWeapon = -1;
     }
 

@@ -57,6 +57,7 @@ public class WeaponSelectionScript : MonoBehaviour
 			{
 				All_Items[j].SetActive(value: false);
 			}
+			Item_Buttons[0].gameObject.transform.parent.gameObject.SetActive(value: false);
 			// From here on indices are relative to the slice, so index 0 in mode 3 is the original
 			// item 14.
 			All_Items = array;
@@ -95,6 +96,7 @@ public class WeaponSelectionScript : MonoBehaviour
 			{
 				All_Items[n].SetActive(value: false);
 			}
+			Item_Buttons[0].gameObject.transform.parent.gameObject.SetActive(value: false);
 			All_Items = array5;
 			Item_Buttons = array6;
 			All_Items[0].gameObject.SetActive(value: true);

@@ -166,6 +166,7 @@ public class ControlsTests : GameTest
         Assert.False(Shown("AimMark"));
         Assert.False(Rider.IsAiming);
         Assert.Equal(WeaponType.None, WeaponManager.Instance.getCurrentWeaponType());
+        Assert.False(Shown("SniperInHand"));
     }
 
     [Fact]
@@ -280,7 +281,10 @@ public class ControlsTests : GameTest
 
         Do("changeAnimalInput");
         Assert.False(Usable("changeAnimalInput"));
+        UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(Obj("jumpButton"));
+        CommonEventManager.Instance.buttonInteractionDelay(1);
         Do("wait 1");
         Assert.True(Usable("changeAnimalInput"));
+        Assert.True(Usable("jumpButton"));
     }
 }

@@ -104,14 +104,29 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void ReachingTheLastPointOnTheWrongAnimalDoesNotComplete()
+    public void AllAtOnceTheEnteredPointIsTheOneCovered()
+    {
+        StartPlay(1);
+        Do("mount", "enter Destination2_2");
+        Assert.False(Shown("Destination2_2"));
+        Assert.True(Shown("Destination2_1"));
+        Assert.True(Level.destinationPointsWithProps[1].isDestinationCoveredOnce);
+        Assert.False(Level.destinationPointsWithProps[0].isDestinationCoveredOnce);
+    }
+
+    [Fact]
+    public void ReachingTheLastPointOnTheWrongAnimalDoesNotCompleteUntilTheRightOneComes()
     {
         StartPlay(2);
         Do("mount", "act Jump");
-        DestinationPointManager.Instance.destinationReached(Get<Animal>("Dragon"));
+        Obj("Dragon").SetActive(true);
+        EngineLoop.Trigger(Obj("Destination3_1"), Get<Collider>("Dragon"), true);
         Do("wait 3");
         Assert.False(Shown("GameCompletedScreen"));
         Assert.True(DestinationPointManager.Instance.isAllDestinationPointsCovered());
+
+        Do("enter Destination3_1", "wait 2.1");
+        Assert.True(Shown("GameCompletedScreen"));
     }
 
     [Fact]
@@ -178,7 +193,10 @@ public class LevelPlayTests : GameTest
     public void DeathFailsTheLevel()
     {
         StartPlay(0);
-        Do("hurt 100");
+        int deaths = 0;
+        PlayerHealthManager.Instance.onPlayerDeathEvent.AddListener(() => deaths++);
+        Do("hurt 100", "hurt 10");
+        Assert.Equal(1, deaths);
         Assert.True(Shown("GameFailedScreen"));
         Do("wait 1");
         Assert.Equal(PrefsConstants.GAME_COMPLETE_SCENE_NAME, Scene);

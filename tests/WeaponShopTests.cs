@@ -48,6 +48,7 @@ public class WeaponShopTests : GameTest
         ShowItem(count - 1);
         Assert.False(Shown("SelectNext"));
         Assert.Equal(1, EngineLoop.SceneObjects.Count(g => g.name.StartsWith("Item") && g.name != "Items" && g.activeInHierarchy));
+        Assert.Equal(1, EngineLoop.SceneObjects.Count(g => g.name.StartsWith("Buttons") && g.activeInHierarchy));
     }
 
     [Fact]
