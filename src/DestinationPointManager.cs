@@ -34,8 +34,8 @@ public class DestinationPointManager : MonoBehaviour
             selectedLevelInfo = GameController.Instance.selectedLevelInfo;
         }
 
-        // Past the end of the array, marking is skipped but task completion is still checked.
         int index = System.Array.FindIndex(selectedLevelInfo.destinationPointsWithProps, d => d.destinationPoint == point);
+        // Past the end of the array, marking is skipped but task completion is still checked.
         if (currentDestinationPoint < selectedLevelInfo.destinationPointsWithProps.Length)
         {
             selectedLevelInfo.destinationPointsWithProps[index].destinationPoint.SetActive(false);
