@@ -25,9 +25,8 @@ public class InnerMap : MonoBehaviour
 	/// </summary>
 	public float getMapRadius()
 	{
-		Vector3[] array = new Vector3[4];
-		InnerMapRect.GetLocalCorners(array);
-		float result = ((!(Mathf.Abs(array[0].x) < Mathf.Abs(array[0].y))) ? Mathf.Abs(array[0].y) : Mathf.Abs(array[0].x));
-		return result;
+		Vector3[] corners = new Vector3[4];
+		InnerMapRect.GetLocalCorners(corners);
+		return Mathf.Abs(corners[0].x) < Mathf.Abs(corners[0].y) ? Mathf.Abs(corners[0].x) : Mathf.Abs(corners[0].y);
 	}
 }
