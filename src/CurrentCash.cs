@@ -54,20 +54,20 @@ public class CurrentCash : MonoBehaviour
 	/// HidingObject_Name must set the target first. This only acts while that item is active in the
 	/// hierarchy, and it stores the price that Unlock_Button checks.
 	/// </summary>
-	public void UnlockItem(float RecieveAmount)
+	public void UnlockItem(float price)
 	{
 		if (Current_Purchasing_Obj.gameObject.activeInHierarchy)
 		{
 			if (UnlockDialogue != null)
 			{
-				UnlockDialogue.SetActive(value: true);
+				UnlockDialogue.SetActive(true);
 			}
-			Unlocked_.SetActive(value: true);
-			NotEnoughCash_.SetActive(value: false);
-			WatchVideoDialogue.SetActive(value: false);
-			Success_.SetActive(value: false);
-			NoVideoDialogue.SetActive(value: false);
-			RequiredAmount = RecieveAmount;
+			Unlocked_.SetActive(true);
+			NotEnoughCash_.SetActive(false);
+			WatchVideoDialogue.SetActive(false);
+			Success_.SetActive(false);
+			NoVideoDialogue.SetActive(false);
+			RequiredAmount = price;
 			Coin_Text_Dialogue.text = RequiredAmount.ToString();
 		}
 	}
@@ -93,12 +93,11 @@ public class CurrentCash : MonoBehaviour
 			Cash_Text.text = PlayerPrefs.GetFloat(PrefsConstants.TOTAL_COINS).ToString();
 			if (Current_Purchasing_Obj.gameObject != null)
 			{
-				GameObject[] lockingChild_Images = Current_Purchasing_Obj.LockingChild_Images;
-				foreach (GameObject gameObject in lockingChild_Images)
+				foreach (GameObject lockImage in Current_Purchasing_Obj.LockingChild_Images)
 				{
-					if (gameObject != null)
+					if (lockImage != null)
 					{
-						gameObject.SetActive(value: false);
+						lockImage.SetActive(false);
 					}
 				}
 				// Keys are built from the GameObject name, so renaming an item loses its saved
@@ -108,19 +107,19 @@ public class CurrentCash : MonoBehaviour
 				PlayerPrefs.Save();
 				Current_Purchasing_Obj.Item_Status = true;
 			}
-			UnlockDialogue.SetActive(value: true);
-			Unlocked_.SetActive(value: false);
-			NotEnoughCash_.SetActive(value: false);
-			WatchVideoDialogue.SetActive(value: false);
-			NoVideoDialogue.SetActive(value: false);
-			Success_.SetActive(value: true);
+			UnlockDialogue.SetActive(true);
+			Unlocked_.SetActive(false);
+			NotEnoughCash_.SetActive(false);
+			WatchVideoDialogue.SetActive(false);
+			NoVideoDialogue.SetActive(false);
+			Success_.SetActive(true);
 		}
 		else
 		{
-			Unlocked_.SetActive(value: false);
-			WatchVideoDialogue.SetActive(value: false);
-			NoVideoDialogue.SetActive(value: false);
-			NotEnoughCash_.SetActive(value: true);
+			Unlocked_.SetActive(false);
+			WatchVideoDialogue.SetActive(false);
+			NoVideoDialogue.SetActive(false);
+			NotEnoughCash_.SetActive(true);
 		}
 	}
 
@@ -128,22 +127,22 @@ public class CurrentCash : MonoBehaviour
 	{
 		if (UnlockDialogue != null)
 		{
-			UnlockDialogue.SetActive(value: false);
+			UnlockDialogue.SetActive(false);
 		}
-		Unlocked_.SetActive(value: true);
-		NotEnoughCash_.SetActive(value: false);
-		Success_.SetActive(value: false);
-		WatchVideoDialogue.SetActive(value: false);
-		NoVideoDialogue.SetActive(value: false);
+		Unlocked_.SetActive(true);
+		NotEnoughCash_.SetActive(false);
+		Success_.SetActive(false);
+		WatchVideoDialogue.SetActive(false);
+		NoVideoDialogue.SetActive(false);
 	}
 
 	public void Show_Rewarded_VideoAd()
 	{
-		Unlocked_.SetActive(value: false);
-		NotEnoughCash_.SetActive(value: false);
-		Success_.SetActive(value: false);
-		NoVideoDialogue.SetActive(value: false);
-		WatchVideoDialogue.SetActive(value: true);
+		Unlocked_.SetActive(false);
+		NotEnoughCash_.SetActive(false);
+		Success_.SetActive(false);
+		NoVideoDialogue.SetActive(false);
+		WatchVideoDialogue.SetActive(true);
 	}
 
 	public void WatchRewardedVideo_Ad()
@@ -164,43 +163,42 @@ public class CurrentCash : MonoBehaviour
 				PlayerPrefs.SetFloat(PrefsConstants.TOTAL_COINS, PlayerPrefs.GetFloat(PrefsConstants.TOTAL_COINS) + Current_Purchasing_Obj.Free_Coins_Amount);
 				PlayerPrefs.Save();
 				Cash_Text.text = PlayerPrefs.GetFloat(PrefsConstants.TOTAL_COINS).ToString();
-				Unlocked_.SetActive(value: false);
-				NotEnoughCash_.SetActive(value: false);
-				Success_.SetActive(value: false);
-				WatchVideoDialogue.SetActive(value: false);
-				NoVideoDialogue.SetActive(value: false);
-				UnlockDialogue.SetActive(value: false);
+				Unlocked_.SetActive(false);
+				NotEnoughCash_.SetActive(false);
+				Success_.SetActive(false);
+				WatchVideoDialogue.SetActive(false);
+				NoVideoDialogue.SetActive(false);
+				UnlockDialogue.SetActive(false);
 				StartCoroutine(Manage_Coins_Donor_Anim());
 				Debug.Log("vall" + val);
 				return;
 			}
-			GameObject[] lockingChild_Images = Current_Purchasing_Obj.LockingChild_Images;
-			foreach (GameObject gameObject in lockingChild_Images)
+			foreach (GameObject lockImage in Current_Purchasing_Obj.LockingChild_Images)
 			{
-				if (gameObject != null)
+				if (lockImage != null)
 				{
-					gameObject.SetActive(value: false);
+					lockImage.SetActive(false);
 				}
 			}
 			// Items_ checks this "_Item_video" key on Start for rewarded items.
 			PlayerPrefs.SetInt(Current_Purchasing_Obj.gameObject.name + "_Item_video", 1);
 			PlayerPrefs.Save();
 			Current_Purchasing_Obj.Item_Status = true;
-			Unlocked_.SetActive(value: false);
-			NotEnoughCash_.SetActive(value: false);
-			Success_.SetActive(value: false);
-			WatchVideoDialogue.SetActive(value: false);
-			NoVideoDialogue.SetActive(value: false);
-			UnlockDialogue.SetActive(value: false);
+			Unlocked_.SetActive(false);
+			NotEnoughCash_.SetActive(false);
+			Success_.SetActive(false);
+			WatchVideoDialogue.SetActive(false);
+			NoVideoDialogue.SetActive(false);
+			UnlockDialogue.SetActive(false);
 			Debug.Log("vall" + val);
 			return;
 		}
-		Unlocked_.SetActive(value: false);
-		NotEnoughCash_.SetActive(value: false);
-		Success_.SetActive(value: false);
-		WatchVideoDialogue.SetActive(value: false);
-		UnlockDialogue.SetActive(value: false);
-		NoVideoDialogue.SetActive(value: true);
+		Unlocked_.SetActive(false);
+		NotEnoughCash_.SetActive(false);
+		Success_.SetActive(false);
+		WatchVideoDialogue.SetActive(false);
+		UnlockDialogue.SetActive(false);
+		NoVideoDialogue.SetActive(true);
 		Debug.Log("no video");
 		Debug.Log("vall-----" + val);
 	}
@@ -220,8 +218,8 @@ public class CurrentCash : MonoBehaviour
 	private IEnumerator Manage_Coins_Donor_Anim()
 	{
 		yield return new WaitForSeconds(0.3f);
-		Coins_dnor_Text.gameObject.SetActive(value: true);
-		if ((bool)Current_Purchasing_Obj)
+		Coins_dnor_Text.gameObject.SetActive(true);
+		if (Current_Purchasing_Obj)
 		{
 			Coins_dnor_Text.GetComponent<Text>().text = "+" + Current_Purchasing_Obj.Free_Coins_Amount;
 		}
@@ -231,7 +229,7 @@ public class CurrentCash : MonoBehaviour
 	{
 		Debug.Log("Here");
 		yield return new WaitForSeconds(0.3f);
-		Coins_dnor_Text.gameObject.SetActive(value: true);
+		Coins_dnor_Text.gameObject.SetActive(true);
 		Coins_dnor_Text.GetComponent<Text>().text = "+" + coinsAmount;
 	}
 
@@ -240,7 +238,7 @@ public class CurrentCash : MonoBehaviour
 	/// </summary>
 	public void addPurchasedGems(int value)
 	{
-		PlayerPrefs.SetFloat(PrefsConstants.TOTAL_COINS, PlayerPrefs.GetFloat(PrefsConstants.TOTAL_COINS, 0f) + (float)value);
+		PlayerPrefs.SetFloat(PrefsConstants.TOTAL_COINS, PlayerPrefs.GetFloat(PrefsConstants.TOTAL_COINS, 0f) + value);
 		PlayerPrefs.Save();
 		StartCoroutine(Manage_Coins_Donor_Anim(value));
 		hidePurchaseDialog();
@@ -251,9 +249,9 @@ public class CurrentCash : MonoBehaviour
 	public void purchaseGemsWindow()
 	{
 		Debug.Log("purchase gems window");
-		UnlockDialogue.SetActive(value: false);
-		Unlocked_.SetActive(value: true);
-		NotEnoughCash_.SetActive(value: false);
+		UnlockDialogue.SetActive(false);
+		Unlocked_.SetActive(true);
+		NotEnoughCash_.SetActive(false);
 		showPurchaseDialog();
 	}
 

@@ -44,83 +44,76 @@ public class Items_ : MonoBehaviour
 
 	private void Start()
 	{
-		if ((bool)GetComponent<Items_>())
+		if (GetComponent<Items_>())
 		{
 			item = GetComponent<Items_>();
 		}
-		if ((bool)coinsText)
+		if (coinsText)
 		{
 			coinsText.text = cost_.ToString();
 		}
 		switch (Items_Value)
 		{
 		case Item_to_Pick.simple:
-		{
-			GameObject[] lockingChild_Images = LockingChild_Images;
-			foreach (GameObject gameObject in lockingChild_Images)
+			foreach (GameObject lockImage in LockingChild_Images)
 			{
-				if (gameObject != null)
+				if (lockImage != null)
 				{
-					gameObject.SetActive(value: false);
+					lockImage.SetActive(false);
 				}
 			}
 			Item_Status = true;
 			break;
-		}
 		case Item_to_Pick.coins:
-			if (PlayerPrefs.GetInt(base.gameObject.name + prefString) == 1)
+			if (PlayerPrefs.GetInt(gameObject.name + prefString) == 1)
 			{
-				GameObject[] lockingChild_Images2 = LockingChild_Images;
-				foreach (GameObject gameObject2 in lockingChild_Images2)
+				foreach (GameObject lockImage in LockingChild_Images)
 				{
-					if (gameObject2 != null)
+					if (lockImage != null)
 					{
-						gameObject2.SetActive(value: false);
+						lockImage.SetActive(false);
 					}
 				}
 				Item_Status = true;
 			}
 			else
 			{
-				GameObject[] lockingChild_Images3 = LockingChild_Images;
-				foreach (GameObject gameObject3 in lockingChild_Images3)
+				foreach (GameObject lockImage in LockingChild_Images)
 				{
-					if (gameObject3 != null)
+					if (lockImage != null)
 					{
-						gameObject3.SetActive(value: true);
+						lockImage.SetActive(true);
 					}
 				}
 				Item_Status = false;
 			}
 			break;
 		case Item_to_Pick.rewarded:
-			if (PlayerPrefs.GetInt(base.gameObject.name + "_Item_video") == 1)
+			if (PlayerPrefs.GetInt(gameObject.name + "_Item_video") == 1)
 			{
-				GameObject[] lockingChild_Images4 = LockingChild_Images;
-				foreach (GameObject gameObject4 in lockingChild_Images4)
+				foreach (GameObject lockImage in LockingChild_Images)
 				{
-					if (gameObject4 != null)
+					if (lockImage != null)
 					{
-						gameObject4.SetActive(value: false);
+						lockImage.SetActive(false);
 					}
 				}
 				Item_Status = true;
 			}
 			else
 			{
-				GameObject[] lockingChild_Images5 = LockingChild_Images;
-				foreach (GameObject gameObject5 in lockingChild_Images5)
+				foreach (GameObject lockImage in LockingChild_Images)
 				{
-					if (gameObject5 != null)
+					if (lockImage != null)
 					{
-						gameObject5.SetActive(value: true);
+						lockImage.SetActive(true);
 					}
 				}
 				Item_Status = false;
 			}
 			break;
 		}
-		Debug.Log(PlayerPrefs.GetInt(base.gameObject.name + prefString) + "---" + base.gameObject.name);
+		Debug.Log(PlayerPrefs.GetInt(gameObject.name + prefString) + "---" + gameObject.name);
 	}
 
 	public void Button_Click()
@@ -132,14 +125,14 @@ public class Items_ : MonoBehaviour
 			{
 			case Item_to_Pick.coins:
 				Current_Cash_Instance.HidingObject_Name(item);
-				if ((bool)Current_Cash_Instance)
+				if (Current_Cash_Instance)
 				{
 					Current_Cash_Instance.UnlockItem(cost_);
 				}
 				break;
 			case Item_to_Pick.rewarded:
 				Current_Cash_Instance.HidingObject_Name(item);
-				if ((bool)Current_Cash_Instance)
+				if (Current_Cash_Instance)
 				{
 					Current_Cash_Instance.Show_Rewarded_VideoAd();
 				}
@@ -155,15 +148,14 @@ public class Items_ : MonoBehaviour
 	/// </summary>
 	public void Auto_Unlock_()
 	{
-		GameObject[] lockingChild_Images = LockingChild_Images;
-		foreach (GameObject gameObject in lockingChild_Images)
+		foreach (GameObject lockImage in LockingChild_Images)
 		{
-			if (gameObject != null)
+			if (lockImage != null)
 			{
-				gameObject.SetActive(value: false);
+				lockImage.SetActive(false);
 			}
 		}
-		PlayerPrefs.SetInt(base.gameObject.name + prefString, 1);
+		PlayerPrefs.SetInt(gameObject.name + prefString, 1);
 		PlayerPrefs.Save();
 		Item_Status = true;
 	}
@@ -171,7 +163,7 @@ public class Items_ : MonoBehaviour
 	public void GetFree_Coins_Video_()
 	{
 		Current_Cash_Instance.HidingObject_Name(item);
-		if ((bool)Current_Cash_Instance)
+		if (Current_Cash_Instance)
 		{
 			Current_Cash_Instance.Show_Rewarded_VideoAd();
 		}
@@ -183,7 +175,7 @@ public class Items_ : MonoBehaviour
 	public void GetFree_Coins_Video_simple()
 	{
 		Current_Cash_Instance.HidingObject_Name(item);
-		if ((bool)Current_Cash_Instance)
+		if (Current_Cash_Instance)
 		{
 			Current_Cash_Instance.WatchRewardedVideo_Ad();
 		}
