@@ -41,66 +41,66 @@ public class WeaponSelectionScript : MonoBehaviour
 			PlayerPrefs.SetInt("GroundMode", 1);
 		}
 		Current_Item_Index = 0;
-		Reverse_Btn.gameObject.SetActive(value: false);
+		Reverse_Btn.gameObject.SetActive(false);
 		// The saved "mode" selects a slice of the full lists: 1 takes indices 9–13, 2 takes 0–8, 3
 		// takes 14–19. Mode 3 needs at least 20 entries. Any other value keeps the full arrays.
 		if (PlayerPrefs.GetInt("mode") == 1)
 		{
-			GameObject[] array = new GameObject[5];
-			Items_[] array2 = new Items_[5];
+			GameObject[] sliceItems = new GameObject[5];
+			Items_[] sliceButtons = new Items_[5];
 			for (int i = 0; i < 5; i++)
 			{
-				array[i] = All_Items[i + 9];
-				array2[i] = Item_Buttons[i + 9];
+				sliceItems[i] = All_Items[i + 9];
+				sliceButtons[i] = Item_Buttons[i + 9];
 			}
-			for (int j = 0; j < 10; j++)
+			for (int i = 0; i < 10; i++)
 			{
-				All_Items[j].SetActive(value: false);
+				All_Items[i].SetActive(false);
 			}
-			Item_Buttons[0].gameObject.transform.parent.gameObject.SetActive(value: false);
+			Item_Buttons[0].transform.parent.gameObject.SetActive(false);
 			// From here on indices are relative to the slice, so index 0 in mode 3 is the original
 			// item 14.
-			All_Items = array;
-			Item_Buttons = array2;
-			All_Items[0].gameObject.SetActive(value: true);
-			Item_Buttons[0].gameObject.transform.parent.gameObject.SetActive(value: true);
+			All_Items = sliceItems;
+			Item_Buttons = sliceButtons;
+			All_Items[0].SetActive(true);
+			Item_Buttons[0].transform.parent.gameObject.SetActive(true);
 		}
 		else if (PlayerPrefs.GetInt("mode") == 2)
 		{
-			GameObject[] array3 = new GameObject[9];
-			Items_[] array4 = new Items_[9];
-			for (int k = 0; k < 9; k++)
+			GameObject[] sliceItems = new GameObject[9];
+			Items_[] sliceButtons = new Items_[9];
+			for (int i = 0; i < 9; i++)
 			{
-				array3[k] = All_Items[k];
-				array4[k] = Item_Buttons[k];
+				sliceItems[i] = All_Items[i];
+				sliceButtons[i] = Item_Buttons[i];
 			}
-			for (int l = 9; l < 10; l++)
+			for (int i = 9; i < 10; i++)
 			{
-				All_Items[l].SetActive(value: false);
+				All_Items[i].SetActive(false);
 			}
-			All_Items = array3;
-			Item_Buttons = array4;
-			All_Items[0].gameObject.SetActive(value: true);
-			Item_Buttons[0].gameObject.transform.parent.gameObject.SetActive(value: true);
+			All_Items = sliceItems;
+			Item_Buttons = sliceButtons;
+			All_Items[0].SetActive(true);
+			Item_Buttons[0].transform.parent.gameObject.SetActive(true);
 		}
 		else if (PlayerPrefs.GetInt("mode") == 3)
 		{
-			GameObject[] array5 = new GameObject[6];
-			Items_[] array6 = new Items_[6];
-			for (int m = 0; m < 6; m++)
+			GameObject[] sliceItems = new GameObject[6];
+			Items_[] sliceButtons = new Items_[6];
+			for (int i = 0; i < 6; i++)
 			{
-				array5[m] = All_Items[14 + m];
-				array6[m] = Item_Buttons[14 + m];
+				sliceItems[i] = All_Items[14 + i];
+				sliceButtons[i] = Item_Buttons[14 + i];
 			}
-			for (int n = 0; n < 15; n++)
+			for (int i = 0; i < 15; i++)
 			{
-				All_Items[n].SetActive(value: false);
+				All_Items[i].SetActive(false);
 			}
-			Item_Buttons[0].gameObject.transform.parent.gameObject.SetActive(value: false);
-			All_Items = array5;
-			Item_Buttons = array6;
-			All_Items[0].gameObject.SetActive(value: true);
-			Item_Buttons[0].gameObject.transform.parent.gameObject.SetActive(value: true);
+			Item_Buttons[0].transform.parent.gameObject.SetActive(false);
+			All_Items = sliceItems;
+			Item_Buttons = sliceButtons;
+			All_Items[0].SetActive(true);
+			Item_Buttons[0].transform.parent.gameObject.SetActive(true);
 		}
 	}
 
@@ -109,22 +109,22 @@ public class WeaponSelectionScript : MonoBehaviour
 		if (Current_Item_Index < All_Items.Length - 1)
 		{
 			Current_Item_Index++;
-			All_Items[Current_Item_Index - 1].gameObject.SetActive(value: false);
-			All_Items[Current_Item_Index].gameObject.SetActive(value: true);
-			Item_Buttons[Current_Item_Index].gameObject.transform.parent.gameObject.SetActive(value: true);
-			Item_Buttons[Current_Item_Index - 1].gameObject.transform.parent.gameObject.SetActive(value: false);
-			Reverse_Btn.gameObject.SetActive(value: true);
+			All_Items[Current_Item_Index - 1].SetActive(false);
+			All_Items[Current_Item_Index].SetActive(true);
+			Item_Buttons[Current_Item_Index].transform.parent.gameObject.SetActive(true);
+			Item_Buttons[Current_Item_Index - 1].transform.parent.gameObject.SetActive(false);
+			Reverse_Btn.gameObject.SetActive(true);
 			// At the last item the forward button is hidden, which keeps the index inside the
 			// array.
 			if (Current_Item_Index == All_Items.Length - 1)
 			{
-				Forward_Btn.gameObject.SetActive(value: false);
-				Reverse_Btn.gameObject.SetActive(value: true);
+				Forward_Btn.gameObject.SetActive(false);
+				Reverse_Btn.gameObject.SetActive(true);
 			}
 		}
-		UnlockDialogue.SetActive(value: false);
-		WatchVideo_Dialogue.SetActive(value: false);
-		NoVideo_Dialogue.SetActive(value: false);
+		UnlockDialogue.SetActive(false);
+		WatchVideo_Dialogue.SetActive(false);
+		NoVideo_Dialogue.SetActive(false);
 		// Forward stays non-interactable for 0.5 s, so repeated taps in that window are ignored.
 		StartCoroutine(delay(Forward_Btn));
 		Debug.Log("current_Index" + Current_Item_Index);
@@ -135,21 +135,21 @@ public class WeaponSelectionScript : MonoBehaviour
 		if (Current_Item_Index > 0)
 		{
 			Current_Item_Index--;
-			All_Items[Current_Item_Index + 1].gameObject.SetActive(value: false);
-			All_Items[Current_Item_Index].gameObject.SetActive(value: true);
-			Item_Buttons[Current_Item_Index].gameObject.transform.parent.gameObject.SetActive(value: true);
-			Item_Buttons[Current_Item_Index + 1].gameObject.transform.parent.gameObject.SetActive(value: false);
+			All_Items[Current_Item_Index + 1].SetActive(false);
+			All_Items[Current_Item_Index].SetActive(true);
+			Item_Buttons[Current_Item_Index].transform.parent.gameObject.SetActive(true);
+			Item_Buttons[Current_Item_Index + 1].transform.parent.gameObject.SetActive(false);
 			StartCoroutine(delay(Reverse_Btn));
-			Forward_Btn.gameObject.SetActive(value: true);
+			Forward_Btn.gameObject.SetActive(true);
 			if (Current_Item_Index == 0)
 			{
-				Reverse_Btn.gameObject.SetActive(value: false);
-				Forward_Btn.gameObject.SetActive(value: true);
+				Reverse_Btn.gameObject.SetActive(false);
+				Forward_Btn.gameObject.SetActive(true);
 			}
 		}
-		UnlockDialogue.SetActive(value: false);
-		WatchVideo_Dialogue.SetActive(value: false);
-		NoVideo_Dialogue.SetActive(value: false);
+		UnlockDialogue.SetActive(false);
+		WatchVideo_Dialogue.SetActive(false);
+		NoVideo_Dialogue.SetActive(false);
 		Debug.Log("current_Index" + Current_Item_Index);
 	}
 
@@ -166,13 +166,13 @@ public class WeaponSelectionScript : MonoBehaviour
 		{
 			// The saved index is the position within the current mode's slice, not the full list.
 			PlayerPrefs.SetInt(PrefsConstants.FIRST_SELECTABLE_WEAPON, Current_Item_Index);
-			Loading_image.SetActive(value: true);
+			Loading_image.SetActive(true);
 			if (GetComponent<AudioSource>() != null)
 			{
 				GetComponent<AudioSource>().Stop();
 			}
-			All_Items[Current_Item_Index].gameObject.transform.parent.gameObject.SetActive(value: false);
-			Debug.Log("Current_Item_Index" + All_Items[Current_Item_Index].gameObject.name);
+			All_Items[Current_Item_Index].transform.parent.gameObject.SetActive(false);
+			Debug.Log("Current_Item_Index" + All_Items[Current_Item_Index].name);
 			SceneManager.LoadScene(PrefsConstants.GAME_PLAY_SCENE_NAME);
 		}
 		else
@@ -186,7 +186,7 @@ public class WeaponSelectionScript : MonoBehaviour
 	public void Goes_Free_Mode()
 	{
 		SceneManager.LoadScene("Levels");
-		Loading_image.SetActive(value: true);
+		Loading_image.SetActive(true);
 		UseSteerr = true;
 	}
 
@@ -196,13 +196,13 @@ public class WeaponSelectionScript : MonoBehaviour
 		// ever sets them to true.
 		UseAccel = true;
 		SceneManager.LoadScene("Levels");
-		Loading_image.SetActive(value: true);
+		Loading_image.SetActive(true);
 	}
 
 	public void Goes_Butten()
 	{
 		SceneManager.LoadScene("Levels");
-		Loading_image.SetActive(value: true);
+		Loading_image.SetActive(true);
 	}
 
 	public void Back_Btn()
