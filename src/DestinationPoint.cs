@@ -4,10 +4,10 @@ using UnityEngine;
 public class DestinationPoint : MonoBehaviour
 {
     /// <summary>
-    /// The flag makes each point report only the first matching entry that the manager takes.
+    /// This makes each point report only the first matching entry that the manager takes.
     /// Later entries are ignored.
     /// </summary>
-    bool flag = true;
+    bool isWaitingForArrival = true;
     [TagSelector]
     public string comparingTag = "Animal";
 
@@ -18,14 +18,14 @@ public class DestinationPoint : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (flag)
+        if (isWaitingForArrival)
         {
             if (other.CompareTag(comparingTag))
             {
                 // This is null if the collider has no Animal above it, and the manager then skips
                 // its animal-type check.
                 MalbersAnimations.Animal animal=other.GetComponentInParent< MalbersAnimations.Animal>();
-                flag = !DestinationPointManager.Instance.destinationReached(animal, gameObject);
+                isWaitingForArrival = !DestinationPointManager.Instance.destinationReached(animal, gameObject);
             }
         }
     }

@@ -160,9 +160,7 @@ public class GamePlayAttackHelpManager : MonoBehaviour
 
     private RuntimeAnimatorController loadAnimator()
     {
-        RuntimeAnimatorController ctrl;
-        ctrl = Resources.Load("ScaleUpDown") as RuntimeAnimatorController;
-        return ctrl;
+        return Resources.Load("ScaleUpDown") as RuntimeAnimatorController;
     }
 
 

@@ -42,7 +42,7 @@ public class HelpManager : MonoBehaviour
 
     public void removeItemFromHelpPriorityQueue(HelpObject helpObject)
     {
-        int removeStatus = priorityList.RemoveAll(x => x.helpObject == helpObject);
+        priorityList.RemoveAll(x => x.helpObject == helpObject);
     }
 
     public void showHelpOfPriorityQueueItem()
@@ -206,9 +206,7 @@ public class HelpManager : MonoBehaviour
 
     private RuntimeAnimatorController loadAnimator()
     {
-        RuntimeAnimatorController ctrl;
-        ctrl = Resources.Load("ScaleUpDown") as RuntimeAnimatorController;
-        return ctrl;
+        return Resources.Load("ScaleUpDown") as RuntimeAnimatorController;
     }
 
     // Update is called once per frame

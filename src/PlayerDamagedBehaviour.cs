@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayerDamagedBehaviour : StateMachineBehaviour
 {
 
-    public override void OnStateEnter(Animator animator, AnimatorStateInfo statePathHash, int layerIndex)
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         animator.gameObject.GetComponent<PlayerHealthManager>().damaged = false;
         animator.SetBool(PlayerAnimTag.Damaged, false);
