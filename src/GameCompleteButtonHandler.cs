@@ -19,15 +19,15 @@ public class GameCompleteButtonHandler : MonoBehaviour
 
     public void ManageDialogues()
     {
-        switch (PlayerPrefs.GetInt(PrefsConstants.GAME_ENDED_SCREEN, 0))
+        switch ((GameEndedScreensEnum)PlayerPrefs.GetInt(PrefsConstants.GAME_ENDED_SCREEN, 0))
         {
-            case 1:
+            case GameEndedScreensEnum.GAME_FAILED:
                 gameFailedScreen.SetActive(true);
                 break;
-            case 0:
+            case GameEndedScreensEnum.GAME_COMPLETE:
                 gameCompleteScreen.SetActive(true);
                 break;
-            case 2:
+            case GameEndedScreensEnum.TIMES_UP:
                 timesUpScreen.SetActive(true);
                 break;
         }

@@ -107,7 +107,7 @@ public class GameController : MonoBehaviour
         
         int playerAnimal = (int)levelInfo[selectedLevel].playerAnimal;
         Transform animalTransform = levelInfo[selectedLevel].animalTransform;
-            if (playerAnimal == 0)
+            if (playerAnimal == (int)AnimalTypeEnum.Horse)
                 
                 {//horse will be selected from coin powered character selection;
                     int horseID=PlayerPrefs.GetInt(PrefsConstants.SELECTED_HORSE);
